@@ -1,0 +1,8 @@
+namespace WELVAVEX.CuentasPorCobrar
+{
+    public enum TipoNota
+    {
+        Credito = 3, 
+        Debito = 4
+    }
+}
