@@ -238,7 +238,7 @@ namespace WELVAVEX.CuentasPorCobrar
         {
             try
             {
-                TRegCierres ColsModel = new TRegCierres();
+                TRegCXCCierres ColsModel = new TRegCXCCierres();
                 TQuery _Consulta = new TQuery(this._Transaccion.Conexion);
                 _Consulta.Selected(
                     new TMax(new TField("A","fecha"),"fecha")

@@ -1,4 +1,5 @@
 using System;
+using WELVAVEX.AccesoDatos;
 using WELVAVEX.AccesoTablas;
 using WELVAVEX.Mensajes;
 using System.Data;
