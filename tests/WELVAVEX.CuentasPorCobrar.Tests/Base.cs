@@ -43,5 +43,22 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
             Assert.True(vClientes.ListKey(), vClientes.MsgError);
             return vClientes.Cols.Saldo_Acreedor;
         }
+
+        /// <summary>
+        /// Campos del documento pNumero de la empresa en la tabla
+        /// </summary>
+        public static object[] Fila(string pTabla, int pEmpresa, string pNumero, params string[] pCampos)
+        {
+            TQuery vQuery = new TQuery(Conexion());
+            foreach (string vCampo in pCampos)
+            {
+                vQuery.Selected(new TField(vCampo));
+            }
+            vQuery.From(new TFrom(pTabla, "A"));
+            vQuery.Where(new TField("Empresa"), OperadoresFiltros.Igual, new TValue(pEmpresa));
+            vQuery.Where(new TField("Numero"), OperadoresFiltros.Igual, new TValue(pNumero));
+            Assert.True(vQuery.Open(), vQuery.MSG_Error);
+            return vQuery.Data.Rows[0].ItemArray;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using WELVAVEX.AccesoDatos;
 using WELVAVEX.AccesoTablas;
 using Xunit;
 
@@ -24,22 +23,8 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
             return vFactura;
         }
 
-        private static object[] Columnas(int pEmpresa, string pNumero)
-        {
-            TQuery vQuery = new TQuery(Base.Conexion());
-            vQuery.Selected(new TField("Tipo"));
-            vQuery.Selected(new TField("Estado"));
-            vQuery.Selected(new TField("Concepto"));
-            vQuery.Selected(new TField("Subtotal_Gravado"));
-            vQuery.Selected(new TField("Subtotal_Exento"));
-            vQuery.Selected(new TField("Descuento_Exento"));
-            vQuery.Selected(new TField("Clave_Numerica"));
-            vQuery.From(new TFrom("cxc_facturas", "A"));
-            vQuery.Where(new TField("Empresa"), OperadoresFiltros.Igual, new TValue(pEmpresa));
-            vQuery.Where(new TField("Numero"), OperadoresFiltros.Igual, new TValue(pNumero));
-            Assert.True(vQuery.Open(), vQuery.MSG_Error);
-            return vQuery.Data.Rows[0].ItemArray;
-        }
+        private static readonly string[] Campos =
+            { "Tipo", "Estado", "Concepto", "Subtotal_Gravado", "Subtotal_Exento", "Descuento_Exento", "Clave_Numerica" };
 
         [Fact]
         public void Guardar_numera_guarda_y_sube_el_saldo_acreedor()
@@ -55,9 +40,9 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
             Assert.Equal("1", vPrimera.Cols.Numero);
             Assert.Equal("2", vSegunda.Cols.Numero);
             Assert.Equal(new object[] { 1, 3, "Factura ingresada a través de API", 0m, 100m, 5m, DBNull.Value },
-                Columnas(501, "1"));
+                Base.Fila("cxc_facturas", 501, "1", Campos));
             Assert.Equal(new object[] { 1, 3, "Factura ingresada a través de API", 43.5m, 0m, 0m, DBNull.Value },
-                Columnas(501, "2"));
+                Base.Fila("cxc_facturas", 501, "2", Campos));
             Assert.Single(vPropia.Listar(new ParamFilter { Empresa = 501, Numero = "F-9" }));
             Assert.Equal(175, Base.SaldoAcreedor(501, 1));
         }
@@ -107,7 +92,7 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
             vFE.Cols.ClaveNumerica = "50601122600310123456700100001010000000001100000001";
             Assert.True(vFE.ActualizarFacturaFE(), vFE.MsgError);
             Assert.Single(vFE.Listar(new ParamFilter { Empresa = 504, NumConsecutivo = "00100001010000000001" }));
-            Assert.Equal("50601122600310123456700100001010000000001100000001", Columnas(504, "A")[6]);
+            Assert.Equal("50601122600310123456700100001010000000001100000001", Base.Fila("cxc_facturas", 504, "A", "Clave_Numerica")[0]);
 
             vFE.Cols.Numero = "NO-EXISTE";
             Assert.False(vFE.ActualizarFacturaFE());
