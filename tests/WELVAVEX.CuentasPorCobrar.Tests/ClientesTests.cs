@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using WELVAVEX.AccesoDatos;
 using WELVAVEX.AccesoTablas;
 using Xunit;
 
@@ -38,6 +40,75 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
             Assert.Equal(1500.75m, vLeido.Cols.Limite_Credito);
             Assert.Equal(2.5, vLeido.Cols.Porc_Dsc);
             Assert.Equal(1, vLeido.Cols.Moneda);
+        }
+
+        [Fact]
+        public void Modificar_cambia_el_cliente()
+        {
+            TCXCClientes vClientes = Base.NuevoCliente(102, 1);
+            vClientes.Cols.Nombre = "Nuevo nombre";
+            vClientes.Cols.Limite_Credito = 250m;
+            Assert.True(vClientes.Modificar(), vClientes.MsgError);
+
+            TCXCClientes vLeido = new TCXCClientes(Base.Conexion());
+            vLeido.Cols.Empresa = 102;
+            vLeido.Cols.ID = 1;
+            Assert.True(vLeido.ListKey(), vLeido.MsgError);
+            Assert.Equal("Nuevo nombre", vLeido.Cols.Nombre);
+            Assert.Equal(250m, vLeido.Cols.Limite_Credito);
+        }
+
+        [Fact]
+        public void Listar_filtra_y_avisa_cuando_no_hay_datos()
+        {
+            Base.NuevoCliente(103, 1, "Ana");
+            TCXCClientes vBeto = Base.NuevoCliente(103, 2, "Beto");
+            vBeto.Cols.Cedula = "1-111";
+            vBeto.Cols.Numero = "N2";
+            vBeto.Cols.Moneda = 2;
+            Assert.True(vBeto.Modificar(), vBeto.MsgError);
+
+            TCXCClientes vClientes = new TCXCClientes(Base.Conexion());
+            Assert.True(vClientes.Listar(new ParamFilter { Empresa = 103 }), vClientes.MsgError);
+            Assert.Equal(2, vClientes.ColsList.Count);
+            foreach (ParamFilter vFiltro in new[]
+            {
+                new ParamFilter { Empresa = 103, Id = 2 },
+                new ParamFilter { Empresa = 103, Nombre = "Beto" },
+                new ParamFilter { Empresa = 103, Cedula = "1-111" },
+                new ParamFilter { Empresa = 103, Numero = "N2" },
+                new ParamFilter { Empresa = 103, Moneda = 2 },
+            })
+            {
+                vClientes = new TCXCClientes(Base.Conexion());
+                Assert.True(vClientes.Listar(vFiltro), vClientes.MsgError);
+                Assert.Equal("Beto", Assert.Single(vClientes.ColsList).Nombre);
+            }
+
+            vClientes = new TCXCClientes(Base.Conexion());
+            Assert.False(vClientes.Listar(new ParamFilter { Empresa = 103, Nombre = "Carla" }));
+            Assert.Equal("No hay datos por mostrar", vClientes.MsgError);
+        }
+
+        [Fact]
+        public void Eliminar_borra_el_cliente()
+        {
+            TCXCClientes vClientes = Base.NuevoCliente(104, 1);
+            Assert.True(vClientes.Eliminar(), vClientes.MsgError);
+            Assert.False(vClientes.ListKey());
+        }
+
+        [Fact]
+        public void Next_Identity_da_la_identidad_del_cliente_mas_uno()
+        {
+            TCXCClientes vClientes = Base.NuevoCliente(105, 1);
+            TQuery vQuery = new TQuery(Base.Conexion());
+            vQuery.Selected(new TField("Identidad"));
+            vQuery.From(new TFrom("CXC_Clientes", "A"));
+            vQuery.Where(new TField("Empresa"), OperadoresFiltros.Igual, new TValue(105));
+            Assert.True(vQuery.Open(), vQuery.MSG_Error);
+
+            Assert.Equal(vQuery.Data.Rows[0].Field<long>("Identidad") + 1, vClientes.Next_Identity());
         }
     }
 }
