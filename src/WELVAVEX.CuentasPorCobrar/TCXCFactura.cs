@@ -35,6 +35,7 @@ namespace WELVAVEX.CuentasPorCobrar
             try
             {
                 Boolean vOk = true;
+                MsgError = "";
                 #region Validaciones
                 //Validar que el Numero de Consecutivo no esté repetido
                 if (!string.IsNullOrEmpty(this.Cols.NumConsecutivo))
@@ -45,6 +46,8 @@ namespace WELVAVEX.CuentasPorCobrar
                         Empresa = this.Cols.Empresa,
                         intTipo = 1
                     }).Any();
+                    if (!string.IsNullOrEmpty(MsgError))
+                        return false;
                     if (vExiste)
                     {
                         Metodos.Save_Msg(this, "El NumConsecutivo ya existe", nameof(Guardar));
@@ -66,6 +69,8 @@ namespace WELVAVEX.CuentasPorCobrar
                     Empresa = this.Cols.Empresa,
                     intTipo = 1
                 }).Any();
+                if (!string.IsNullOrEmpty(MsgError))
+                    return false;
                 if (vExisteFactura)
                 {
                     Metodos.Save_Msg(this, "El número de factura ya existe", nameof(Guardar));
@@ -138,8 +143,7 @@ namespace WELVAVEX.CuentasPorCobrar
                     }
                     else
                     {
-                        Metodos.Save_Msg(this, vQuery.MSG_Error, nameof(Guardar));
-                        MsgError = vQuery.MSG_Error;
+                        Metodos.Save_Msg(this, MsgError, nameof(Guardar));
                         vOk = false;
                     }
                 }
@@ -271,7 +275,7 @@ namespace WELVAVEX.CuentasPorCobrar
             {
                 Metodos.Save_Msg(this, ex.Message, nameof(SiguienteNumero));
                 MsgError = ex.Message;
-                vNumero = 1;
+                throw;
             }
             return vNumero.ToString();
         }

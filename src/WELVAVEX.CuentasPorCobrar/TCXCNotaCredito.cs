@@ -36,6 +36,7 @@ namespace WELVAVEX.CuentasPorCobrar
             try
             {
                 Boolean vOk = true;
+                MsgError = "";
                 #region Validaciones
                 //Validar que el Numero de Consecutivo no esté repetido
                 if (!string.IsNullOrEmpty(this.Cols.NumConsecutivo))
@@ -45,6 +46,8 @@ namespace WELVAVEX.CuentasPorCobrar
                         NumConsecutivo = this.Cols.NumConsecutivo,
                         Empresa = this.Cols.Empresa
                     }).Any();
+                    if (!string.IsNullOrEmpty(MsgError))
+                        return false;
                     if (vExiste)
                     {
                         Metodos.Save_Msg(this, "El NumConsecutivo ya existe", nameof(Guardar));
@@ -61,6 +64,8 @@ namespace WELVAVEX.CuentasPorCobrar
                     Empresa = this.Cols.Empresa,
                     TipoDoc = this.Cols.Tipo
                 }).Any();
+                if (!string.IsNullOrEmpty(MsgError))
+                    return false;
                 if (vExisteNota)
                 {
                     Metodos.Save_Msg(this, "El número de nota ya existe", nameof(Guardar));
@@ -156,7 +161,7 @@ namespace WELVAVEX.CuentasPorCobrar
                     }
                     else
                     {
-                        Metodos.Save_Msg(this, vQuery.MSG_Error, "Guardar->ActualizaSaldoAcredor");
+                        Metodos.Save_Msg(this, base.MsgError, "Guardar->ActualizaSaldoAcredor");
                         vOk = false;
                     }
                 }
@@ -284,8 +289,7 @@ namespace WELVAVEX.CuentasPorCobrar
                     }
                     else
                     {
-                        Metodos.Save_Msg(this, SP.MSG_Error, "InsertarDeposito");
-                        this.MsgError = SP.MSG_Error;
+                        Metodos.Save_Msg(this, this.MsgError, "InsertarDeposito");
                         return false;
                     }
                 }

@@ -52,24 +52,24 @@ namespace WELVAVEX.CuentasPorCobrar
                         {
                             foreach (TRegCXCReciboFacturas col in Cols.Facturas)
                             {
-                                InsertInterfazPagoNotas(col.Numero, col.Monto);
+                                if (!InsertInterfazPagoNotas(col.Numero, col.Monto))
+                                    return false;
                             }
                             if (AplicarDocumento(Cols.Empresa, 2, Cols.Numero, Cols.Fecha, Cols.Saldo))
                                 return true;
 
-                            Metodos.Save_Msg(this, Qry.MSG_Error, "Guardar->AplicarDocumento");
-                            this.MsgError = Qry.MSG_Error;
+                            Metodos.Save_Msg(this, this.MsgError, "Guardar->AplicarDocumento");
                             lOK = false;
                         }
                         else
                         {
-                            Metodos.Save_Msg(this, Qry.MSG_Error, "ActualizaSaldoAcredor");
+                            Metodos.Save_Msg(this, this.MsgError, "ActualizaSaldoAcredor");
                             lOK = false;
                         }
                     }
                     else
                     {
-                        Metodos.Save_Msg(this, Qry.MSG_Error, "InsertFormaPago");
+                        Metodos.Save_Msg(this, this.MsgError, "InsertFormaPago");
                         lOK = false;
                     }
                 }
@@ -176,8 +176,7 @@ namespace WELVAVEX.CuentasPorCobrar
                     if (ActualizarEstado())
                         return true;
 
-                    Metodos.Save_Msg(this, Qry.MSG_Error, "ApkicarDocumento->ActualizarEstado");
-                    this.MsgError = Qry.MSG_Error;
+                    Metodos.Save_Msg(this, this.MsgError, "ApkicarDocumento->ActualizarEstado");
                     return false;
                 }
                 Metodos.Save_Msg(this, Qry.MSG_Error, "ApkicarDocumento");

@@ -60,10 +60,10 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
                 new ParamFilter { Empresa = 201, Moneda = 2 },
             })
             {
-                vAgentes = new TCXCAgentes(Base.Conexion());
                 Assert.True(vAgentes.Listar(vFiltro), vAgentes.MsgError);
                 Assert.Equal(2, Assert.Single(vAgentes.ColsList).ID);
             }
+            Assert.Equal(0, vAgentes.Cols.ID);
 
             Assert.False(vAgentes.Listar(new ParamFilter { Empresa = 201, Nombre = "Mari" }));
             Assert.Equal("No hay datos por mostrar", vAgentes.MsgError);
@@ -110,7 +110,6 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
 
             Assert.True(vCierres.Listar(new ParamFilter { Empresa = 302, Fecha = new DateTime(2026, 11, 30), Tipo = "CXC" }), vCierres.MsgError);
             Assert.Equal(new DateTime(2026, 11, 30), Assert.Single(vCierres.ColsList).Fecha);
-            vCierres = new TCXCCierres(Base.Conexion());
             Assert.True(vCierres.Listar(new ParamFilter { Empresa = 302 }), vCierres.MsgError);
             Assert.Equal(3, vCierres.ColsList.Count);
 
@@ -135,8 +134,9 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
         [Fact]
         public void Cierres_Next_Identity_da_valores_sucesivos()
         {
-            int vPrimero = new TCXCCierres(Base.Conexion()).Next_Identity();
-            int vSegundo = new TCXCCierres(Base.Conexion()).Next_Identity();
+            TCXCCierres vCierres = new TCXCCierres(Base.Conexion());
+            int vPrimero = vCierres.Next_Identity();
+            int vSegundo = vCierres.Next_Identity();
             Assert.True(vPrimero > 0);
             Assert.Equal(vPrimero + 1, vSegundo);
         }

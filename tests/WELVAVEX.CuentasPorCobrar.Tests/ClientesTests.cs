@@ -61,7 +61,7 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
         [Fact]
         public void Listar_filtra_y_avisa_cuando_no_hay_datos()
         {
-            Base.NuevoCliente(103, 1, "Ana");
+            TCXCClientes vAna = Base.NuevoCliente(103, 1, "Ana");
             TCXCClientes vBeto = Base.NuevoCliente(103, 2, "Beto");
             vBeto.Cols.Cedula = "1-111";
             vBeto.Cols.Numero = "N2";
@@ -80,12 +80,13 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
                 new ParamFilter { Empresa = 103, Moneda = 2 },
             })
             {
-                vClientes = new TCXCClientes(Base.Conexion());
                 Assert.True(vClientes.Listar(vFiltro), vClientes.MsgError);
                 Assert.Equal("Beto", Assert.Single(vClientes.ColsList).Nombre);
             }
 
-            vClientes = new TCXCClientes(Base.Conexion());
+            // Listar no cambia el registro en edición
+            Assert.True(vAna.Listar(new ParamFilter { Empresa = 103, Id = 2 }), vAna.MsgError);
+            Assert.Equal("Ana", vAna.Cols.Nombre);
             Assert.False(vClientes.Listar(new ParamFilter { Empresa = 103, Nombre = "Carla" }));
             Assert.Equal("No hay datos por mostrar", vClientes.MsgError);
         }
@@ -99,16 +100,21 @@ namespace WELVAVEX.CuentasPorCobrar.Tests
         }
 
         [Fact]
-        public void Next_Identity_da_la_identidad_del_cliente_mas_uno()
+        public void Next_Identity_da_la_mayor_identidad_de_la_empresa_mas_uno()
         {
-            TCXCClientes vClientes = Base.NuevoCliente(105, 1);
+            Base.NuevoCliente(105, 1);
+            Base.NuevoCliente(105, 2);
             TQuery vQuery = new TQuery(Base.Conexion());
-            vQuery.Selected(new TField("Identidad"));
+            vQuery.Selected(new TMax(new TField("Identidad"), "Maximo"));
             vQuery.From(new TFrom("CXC_Clientes", "A"));
             vQuery.Where(new TField("Empresa"), OperadoresFiltros.Igual, new TValue(105));
             Assert.True(vQuery.Open(), vQuery.MSG_Error);
 
-            Assert.Equal(vQuery.Data.Rows[0].Field<long>("Identidad") + 1, vClientes.Next_Identity());
+            // Cliente nuevo, aún sin guardar
+            TCXCClientes vClientes = new TCXCClientes(Base.Conexion());
+            vClientes.Cols.Empresa = 105;
+            vClientes.Cols.ID = 3;
+            Assert.Equal(vQuery.Data.Rows[0].Field<long>("Maximo") + 1, vClientes.Next_Identity());
         }
     }
 }

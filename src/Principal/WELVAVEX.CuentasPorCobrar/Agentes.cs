@@ -103,6 +103,7 @@ namespace WELVAVEX.CuentasPorCobrar
         #region Metodos Privados (helpers)
         private void Record_Load_List()
         {
+            ColsList = new List<TRegCXCAgentes>();
             foreach (DataRow Item in _Data.Tables[0].Rows)
             {
                 TRegCXCAgentes ColsModel = new TRegCXCAgentes();
@@ -120,7 +121,7 @@ namespace WELVAVEX.CuentasPorCobrar
         private TRegCXCAgentes Record_Col(DataRow pItem)
         {                       
             
-            Cols = new TRegCXCAgentes();
+            TRegCXCAgentes Cols = new TRegCXCAgentes();
             Cols.ID = pItem.Field<int>("ID");
             Cols.Empresa = pItem.Field<int>("Empresa");
             Cols.Tipo = pItem.Field<int>("Tipo");

@@ -121,7 +121,7 @@ namespace WELVAVEX.CuentasPorCobrar
                     else
                     {
                         Metodos.Save_Msg(this, "No se encontró el registro", "ListKey");
-                        this.MsgError = _Consulta.MSG_Error;
+                        this.MsgError = "No se encontró el registro";
                         return false;
                     }
                 }
@@ -320,6 +320,7 @@ namespace WELVAVEX.CuentasPorCobrar
         #region Metodos Privados (helpers)
         private void Record_Load_List()
         {
+            ColsList = new List<TRegCXCCierres>();
             foreach (DataRow Item in _Data.Tables[0].Rows)
             {
                 TRegCXCCierres ColsModel = new TRegCXCCierres();
@@ -336,7 +337,7 @@ namespace WELVAVEX.CuentasPorCobrar
 
         private TRegCXCCierres Record_Col(DataRow pItem)
         {            
-            Cols = new TRegCXCCierres();
+            TRegCXCCierres Cols = new TRegCXCCierres();
             Cols.Empresa = pItem.Table.Columns.Contains("Empresa") ? pItem.Field<int>("Empresa") : 0;
             Cols.Fecha = pItem.Table.Columns.Contains("Fecha") ? pItem.Field<DateTime>("Fecha") : new DateTime(1900, 1, 1);
             Cols.Tipo = pItem.Table.Columns.Contains("Tipo") ? pItem.Field<string>("Tipo") : "";
@@ -360,6 +361,7 @@ namespace WELVAVEX.CuentasPorCobrar
                 if (_SP.Execute())
                 {
                     _SP.Data.TableName = "Consecutivo";
+                    this.Clear();
                     this._Data.Tables.Add(_SP.Data);
                     ID = _SP.Data.Rows[0].Field<int>(0);
                 }

@@ -300,7 +300,7 @@ vConsulta.Selected(new TField("A","Fecha_Nacimiento"));
                     return true;
                 }else
                     Metodos.Save_Msg( this,"No se encontró el registro" ,"ListKey");
-				    MsgError=vConsulta.MSG_Error;
+				    MsgError="No se encontró el registro";
                 return false;
                 }
             else
@@ -619,6 +619,7 @@ vConsulta.Selected(new TField("A","Fecha_Nacimiento"));
     }
     private void Record_Load_List()
     {
+        ColsList=new List<TRegCXCClientes>();
         foreach (DataRow vItem in _Data.Tables[0].Rows)
             {
                 
@@ -637,7 +638,7 @@ vConsulta.Selected(new TField("A","Fecha_Nacimiento"));
     }
     private TRegCXCClientes Record_Col(DataRow pItem)
     {
-        Cols= new TRegCXCClientes();
+        TRegCXCClientes Cols= new TRegCXCClientes();
         Cols.ID=pItem.Field<int>("ID");
 Cols.Empresa=pItem.Field<int>("Empresa");
 Cols.Numero=pItem.Field<string>("Numero");
@@ -752,7 +753,6 @@ Cols.Fecha_Nacimiento=pItem.Field<DateTime>("Fecha_Nacimiento");
         TQuery vConsulta=new TQuery(base._Transaccion.Conexion);
         vConsulta.Selected(new TMax(new TField("A","Identidad"),"Maximo"));
         vConsulta.From(new TFrom("CXC_Clientes","A",true));
-        vConsulta.Where(new TField("A","ID"),OperadoresFiltros.Igual,new TValue(Cols.ID));
         vConsulta.Where(new TField("A","Empresa"),OperadoresFiltros.Igual,new TValue(Cols.Empresa));
         if (vConsulta.Open())
         {                        
