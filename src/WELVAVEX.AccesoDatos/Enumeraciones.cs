@@ -3,15 +3,12 @@ namespace WELVAVEX.AccesoDatos
     public enum OperadoresFiltros
     {
         Igual,
-        Like,
-        IGUALR = Igual,
-        _igual = Igual
+        Like
     }
 
     public enum TTipoParamSP
     {
         tpDatos,
-        tpOutPut,
-        _salida = tpOutPut
+        tpOutPut
     }
 }

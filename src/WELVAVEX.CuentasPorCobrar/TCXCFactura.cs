@@ -181,18 +181,18 @@ namespace WELVAVEX.CuentasPorCobrar
             vQuery.Selected(new TField("A", "Numero_Consecutivo"));
             vQuery.Selected(new TField("A", "Saldo"));
             vQuery.From(new TFrom("cxc_facturas", "A", true));
-            vQuery.Where(new TField("A", "Empresa"), OperadoresFiltros.IGUALR, new TValue(pParams.Empresa));
+            vQuery.Where(new TField("A", "Empresa"), OperadoresFiltros.Igual, new TValue(pParams.Empresa));
             if (!string.IsNullOrEmpty(pParams.Numero))
             {
-                vQuery.Where(new TField("A", "Numero"), OperadoresFiltros.IGUALR, new TValue(pParams.Numero));
+                vQuery.Where(new TField("A", "Numero"), OperadoresFiltros.Igual, new TValue(pParams.Numero));
             }
             if (!string.IsNullOrEmpty(pParams.NumConsecutivo))
             {
-                vQuery.Where(new TField("A", "Numero_Consecutivo"), OperadoresFiltros.IGUALR, new TValue(pParams.NumConsecutivo));
+                vQuery.Where(new TField("A", "Numero_Consecutivo"), OperadoresFiltros.Igual, new TValue(pParams.NumConsecutivo));
             }
             if (pParams.intTipo > 0)
             {
-                vQuery.Where(new TField("A", "Tipo"), OperadoresFiltros.IGUALR, new TValue(pParams.intTipo));
+                vQuery.Where(new TField("A", "Tipo"), OperadoresFiltros.Igual, new TValue(pParams.intTipo));
             }
 
             if (vQuery.Open())
@@ -227,9 +227,9 @@ namespace WELVAVEX.CuentasPorCobrar
                 vQuery.SetValue("Numero_Consecutivo", new TValue(Cols.NumConsecutivo));
                 vQuery.SetValue("Clave_Numerica", new TValue(Cols.ClaveNumerica));
 
-                vQuery.Where(new TField("Empresa"), OperadoresFiltros.IGUALR, new TValue(Cols.Empresa));
-                vQuery.Where(new TField("Tipo"), OperadoresFiltros.IGUALR, new TValue(1));
-                vQuery.Where(new TField("Numero"), OperadoresFiltros.IGUALR, new TValue(Cols.Numero));
+                vQuery.Where(new TField("Empresa"), OperadoresFiltros.Igual, new TValue(Cols.Empresa));
+                vQuery.Where(new TField("Tipo"), OperadoresFiltros.Igual, new TValue(1));
+                vQuery.Where(new TField("Numero"), OperadoresFiltros.Igual, new TValue(Cols.Numero));
 
                 if (!vQuery.Execute())
                 {

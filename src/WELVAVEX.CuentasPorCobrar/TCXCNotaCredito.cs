@@ -200,18 +200,18 @@ namespace WELVAVEX.CuentasPorCobrar
             vQuery.Selected(new TField("A", "Serie_Id"));
             vQuery.Selected(new TField("A", "Resolucion_Id"));
             vQuery.From(new TFrom("cxc_Notas", "A", true));
-            vQuery.Where(new TField("A", "Empresa"), OperadoresFiltros.IGUALR, new TValue(pParams.Empresa));
+            vQuery.Where(new TField("A", "Empresa"), OperadoresFiltros.Igual, new TValue(pParams.Empresa));
             if (!string.IsNullOrEmpty(pParams.Numero))
             {
-                vQuery.Where(new TField("A", "Numero"), OperadoresFiltros.IGUALR, new TValue(pParams.Numero));
+                vQuery.Where(new TField("A", "Numero"), OperadoresFiltros.Igual, new TValue(pParams.Numero));
             }
             if (!string.IsNullOrEmpty(pParams.NumConsecutivo))
             {
-                vQuery.Where(new TField("A", "Numero_Consecutivo"), OperadoresFiltros.IGUALR, new TValue(pParams.NumConsecutivo));
+                vQuery.Where(new TField("A", "Numero_Consecutivo"), OperadoresFiltros.Igual, new TValue(pParams.NumConsecutivo));
             }
             if (pParams.TipoDoc > 0)
             {
-                vQuery.Where(new TField("A", "Tipo"), OperadoresFiltros.IGUALR, new TValue(pParams.TipoDoc));
+                vQuery.Where(new TField("A", "Tipo"), OperadoresFiltros.Igual, new TValue(pParams.TipoDoc));
             }
 
             if (vQuery.Open())
@@ -318,8 +318,8 @@ namespace WELVAVEX.CuentasPorCobrar
 
                 Qry.Table = "cxc_Notas";
                 Qry.SetValue("Estado", new TValue(this.Cols.Estado));
-                Qry.Where(new TField("Numero"), WELVAVEX.AccesoDatos.OperadoresFiltros.IGUALR, new TValue(this.Cols.Numero));
-                Qry.Where(new TField("Empresa"), WELVAVEX.AccesoDatos.OperadoresFiltros.IGUALR, new TValue(this.Cols.Empresa));
+                Qry.Where(new TField("Numero"), WELVAVEX.AccesoDatos.OperadoresFiltros.Igual, new TValue(this.Cols.Numero));
+                Qry.Where(new TField("Empresa"), WELVAVEX.AccesoDatos.OperadoresFiltros.Igual, new TValue(this.Cols.Empresa));
 
                 if (!Qry.Execute())
                 {

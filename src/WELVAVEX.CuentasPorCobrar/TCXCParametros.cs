@@ -43,7 +43,7 @@ namespace WELVAVEX.CuentasPorCobrar
             vQuery.Selected(new TField("A", "URL_FE"));
             vQuery.Selected(new TField("A", "Tipo_CABYS"));
             vQuery.From(new TFrom("cxc_parametros", "A", true));
-            vQuery.Where(new TField("A", "Empresa"), OperadoresFiltros.IGUALR, new TValue(pEmpresa));
+            vQuery.Where(new TField("A", "Empresa"), OperadoresFiltros.Igual, new TValue(pEmpresa));
             if (vQuery.Open())
             {
                 if (vQuery.RowCount > 0)

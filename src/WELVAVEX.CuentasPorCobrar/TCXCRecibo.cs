@@ -170,7 +170,7 @@ namespace WELVAVEX.CuentasPorCobrar
                 Qry.Param(new TValue(pTipoDoc));
                 Qry.Param(new TValue(pNumero));
                 Qry.Param(new TValue(pFecha));
-                Qry.Param(new TValue(pSaldo), TTipoParamSP._salida);
+                Qry.Param(new TValue(pSaldo), TTipoParamSP.tpOutPut);
                 if (Qry.Execute())
                 {
                     if (ActualizarEstado())
@@ -200,8 +200,8 @@ namespace WELVAVEX.CuentasPorCobrar
                 TUpdate Qry = new TUpdate(_Transaccion.Conexion);
                 Qry.Table = "cxc_Recibos";
                 Qry.SetValue("Estado", new TValue(Cols.Saldo > 0 ? 1 : 2));
-                Qry.Where(new TField("Numero"), OperadoresFiltros._igual, new TValue(Cols.Numero));
-                Qry.Where(new TField("Empresa"), OperadoresFiltros._igual, new TValue(Cols.Empresa));
+                Qry.Where(new TField("Numero"), OperadoresFiltros.Igual, new TValue(Cols.Numero));
+                Qry.Where(new TField("Empresa"), OperadoresFiltros.Igual, new TValue(Cols.Empresa));
                 if (!Qry.Execute())
                 {
                     Metodos.Save_Msg(this, Qry.MSG_Error, "ActualizarEstado");

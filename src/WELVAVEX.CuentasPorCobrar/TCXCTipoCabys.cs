@@ -31,7 +31,7 @@ namespace WELVAVEX.CuentasPorCobrar
             Qry.Selected(new TField("A", "Usuario_Modifica"));
             Qry.Selected(new TField("A", "Usuario_Fecha_Actualiza"));
             Qry.From(new TFrom("CXC_TipoCABYS", "A", true));
-            Qry.Where(new TField("A", "Cabys_id"), OperadoresFiltros._igual, new TValue(pCabys_id));
+            Qry.Where(new TField("A", "Cabys_id"), OperadoresFiltros.Igual, new TValue(pCabys_id));
             if (Qry.Open())
             {
                 if (Qry.RowCount > 0)

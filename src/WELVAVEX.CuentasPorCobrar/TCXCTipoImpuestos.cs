@@ -36,8 +36,8 @@ namespace WELVAVEX.CuentasPorCobrar
             Qry.Selected(new TField("A", "Usuario_Modifica"));
             Qry.Selected(new TField("A", "Usuario_Fecha_Actualiza"));
             Qry.From(new TFrom("CxC_TipoImpuestos", "A", true));
-            Qry.Where(new TField("A", "Empresa"), OperadoresFiltros._igual, new TValue(pEmpresa));
-            Qry.Where(new TField("A", "Id"), OperadoresFiltros._igual, new TValue(pId));
+            Qry.Where(new TField("A", "Empresa"), OperadoresFiltros.Igual, new TValue(pEmpresa));
+            Qry.Where(new TField("A", "Id"), OperadoresFiltros.Igual, new TValue(pId));
             if (Qry.Open())
             {
                 if (Qry.RowCount > 0)
