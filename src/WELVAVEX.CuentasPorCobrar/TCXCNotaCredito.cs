@@ -125,7 +125,7 @@ namespace WELVAVEX.CuentasPorCobrar
                         //Si no existe la factura al menos una vez activa se rompe el ciclo
                         if (ValidarFacturaActiva())
                         {
-                            if (this.Cols.Tipo == 3)
+                            if (this.Cols.Tipo == (int)TipoNota.Credito)
                             {
                                 //Guardar la aplicacion de nota de credito al saldo de la factura
 
