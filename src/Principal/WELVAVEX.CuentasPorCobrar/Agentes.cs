@@ -25,7 +25,6 @@ namespace WELVAVEX.CuentasPorCobrar
         {
             try
             {
-                List<TRegCXCAgentes> ColsListModel = new List<TRegCXCAgentes>();
                 TQuery _Consulta = new TQuery(this._Transaccion.Conexion);
                 _Consulta.Selected(new TField("A", "ID"));
                 _Consulta.Selected(new TField("A", "Empresa"));
@@ -106,15 +105,12 @@ namespace WELVAVEX.CuentasPorCobrar
             ColsList = new List<TRegCXCAgentes>();
             foreach (DataRow Item in _Data.Tables[0].Rows)
             {
-                TRegCXCAgentes ColsModel = new TRegCXCAgentes();
-                ColsModel = Record_Col(Item);
-                ColsList.Add(ColsModel);
+                ColsList.Add(Record_Col(Item));
             }
         }
 
         private void Record_Load()
         {
-            this.Cols = new TRegCXCAgentes();
             this.Cols = Record_Col(_Data.Tables[0].Rows[0]);
         }
 
@@ -147,7 +143,6 @@ namespace WELVAVEX.CuentasPorCobrar
         public long Next_Identity()
         {
             long pID = -1;
-            TRegCXCClientes _DataModel = new TRegCXCClientes();
 
                 TQuery _Consulta = new TQuery(this._Transaccion.Conexion);
                 _Consulta.Selected(new TMax(new TField("A", "ID"), "Maximo"));

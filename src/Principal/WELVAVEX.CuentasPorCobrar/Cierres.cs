@@ -91,7 +91,6 @@ namespace WELVAVEX.CuentasPorCobrar
         {
             try
             {
-                TRegCXCCierres ColsModel = new TRegCXCCierres();
                 TQuery _Consulta = new TQuery(this._Transaccion.Conexion);
                 _Consulta.Selected(new TField("A", "Empresa"));
                 _Consulta.Selected(new TField("A", "Fecha"));
@@ -178,7 +177,6 @@ namespace WELVAVEX.CuentasPorCobrar
         {
             try
             {
-                List<TRegCXCCierres> ColsListModel = new List<TRegCXCCierres>();
                
                 TQuery _Consulta = new TQuery(this._Transaccion.Conexion);
                 _Consulta.Selected(new TField("A", "Empresa"));
@@ -238,7 +236,6 @@ namespace WELVAVEX.CuentasPorCobrar
         {
             try
             {
-                TRegCXCCierres ColsModel = new TRegCXCCierres();
                 TQuery _Consulta = new TQuery(this._Transaccion.Conexion);
                 _Consulta.Selected(
                     new TMax(new TField("A","fecha"),"fecha")
@@ -323,15 +320,12 @@ namespace WELVAVEX.CuentasPorCobrar
             ColsList = new List<TRegCXCCierres>();
             foreach (DataRow Item in _Data.Tables[0].Rows)
             {
-                TRegCXCCierres ColsModel = new TRegCXCCierres();
-                ColsModel = Record_Col(Item);
-                ColsList.Add(ColsModel);
+                ColsList.Add(Record_Col(Item));
             }
         }
 
         private void Record_Load()
         {
-            this.Cols = new TRegCXCCierres();
             this.Cols = Record_Col(_Data.Tables[0].Rows[0]);
         }
 

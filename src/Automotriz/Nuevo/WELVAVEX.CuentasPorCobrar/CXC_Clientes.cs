@@ -179,7 +179,6 @@ public class TCXCClientes : TManagerTable
     {
         try
         {
-            TRegCXCClientes vRegistro= new TRegCXCClientes();
             TQuery vConsulta=new TQuery(base._Transaccion.Conexion);
             vConsulta.Selected(new TField("A","ID"));
 vConsulta.Selected(new TField("A","Empresa"));
@@ -456,7 +455,6 @@ vConsulta.Selected(new TField("A","Fecha_Nacimiento"));
     {
         try
         {
-            List<TRegCXCClientes> vRegistros = new List<TRegCXCClientes>();
             TQuery vConsulta=new TQuery(base._Transaccion.Conexion);
             vConsulta.Selected(new TField("A","ID"));
 vConsulta.Selected(new TField("A","Empresa"));
@@ -623,15 +621,12 @@ vConsulta.Selected(new TField("A","Fecha_Nacimiento"));
         foreach (DataRow vItem in _Data.Tables[0].Rows)
             {
                 
-                TRegCXCClientes vCols= new TRegCXCClientes();
-                vCols=Record_Col(vItem);
-                ColsList.Add(vCols);
+                ColsList.Add(Record_Col(vItem));
             }
 
     }
     private void Record_Load()
     {
-        Cols= new TRegCXCClientes();
         Cols=Record_Col(_Data.Tables[0].Rows[0]);
 
 
@@ -749,7 +744,6 @@ Cols.Fecha_Nacimiento=pItem.Field<DateTime>("Fecha_Nacimiento");
     public long Next_Identity()
     {
         long vRetorno=-1;
-        TRegCXCClientes vLista = new TRegCXCClientes();
         TQuery vConsulta=new TQuery(base._Transaccion.Conexion);
         vConsulta.Selected(new TMax(new TField("A","Identidad"),"Maximo"));
         vConsulta.From(new TFrom("CXC_Clientes","A",true));
