@@ -142,7 +142,7 @@ namespace WELVAVEX.CuentasPorCobrar
                 Qry.Param(new TValue(Cols.Empresa));
                 Qry.Param(new TValue(Cols.Cliente));
                 Qry.Param(new TValue(Cols.Moneda));
-                Qry.Param(new TValue(Cols.Monto * Decimal.One));
+                Qry.Param(new TValue(Cols.Monto));
                 Qry.Param(new TValue(Cols.Fecha));
                 Qry.Param(new TValue("API"));
                 if (Qry.Execute())
